@@ -39,7 +39,7 @@ public class ProfilePageTests : IClassFixture<Site>
         MultipartFormDataContent form = new MultipartFormDataContent();
         foreach (Match hidden in Regex.Matches(html, "hidden\" name=\"(\\w+)\" id=\"\\w+\" value=\"([^\"]*)"))
         {
-            form.Add(new StringContent(hidden.Groups[2].Value), hidden.Groups[1].Value);
+            if (!fields.ContainsKey(hidden.Groups[1].Value)) form.Add(new StringContent(hidden.Groups[2].Value), hidden.Groups[1].Value);
         }
         foreach (KeyValuePair<string, string> field in fields) form.Add(new StringContent(field.Value), field.Key);
         if (file != null) form.Add(new ByteArrayContent(file), "FileUpload1", fileName);
