@@ -31,7 +31,7 @@ public class Site : IDisposable
 /// </summary>
 public class ProfilePageTests : IClassFixture<Site>
 {
-    private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri("http://127.0.0.1:8080/") };
+    private HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri("http://127.0.0.1:8080/") };
     private string html;
 
     private async Task Post(Dictionary<string, string> fields, string fileName = null, byte[] file = null)
@@ -107,7 +107,7 @@ public class ProfilePageTests : IClassFixture<Site>
     }
 
     [Fact]
-    public async Task UpdateWithPlaceholderOrNoImageAlertsAndSavesNothing()
+    public async Task UpdateWithPlaceholderNoImageOrNoSessionSavesNothing()
     {
         string before = Row();
         Dictionary<string, string> fields = await SignInAndChooseCity("2");
@@ -118,6 +118,9 @@ public class ProfilePageTests : IClassFixture<Site>
         fields["DropDownList3"] = "2";
         await Post(fields, "notes.txt", new byte[1]);
         Assert.Contains("alert('Select an image file for the profile photo')", html);
+        client = new HttpClient { BaseAddress = client.BaseAddress };
+        await Post(fields);
+        Assert.Contains("User id <input", html);
         Assert.Equal(before, Row());
     }
 

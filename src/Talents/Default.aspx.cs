@@ -119,7 +119,10 @@ public partial class Talents_Default : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-
+        if (Session["userid"] == null)
+        {
+            Response.Redirect("~/Visitor/auditionbuilder.aspx");
+        }
         // Placeholders are recognised by their text, so these strings must match the "Select ..."
         // items inserted at index 0 when the lists are filled.
         if (DropDownList1.SelectedItem.Text == "Select Country" || DropDownList2.SelectedItem.Text == "Select State" || DropDownList3.SelectedItem.Text == "Select City")
